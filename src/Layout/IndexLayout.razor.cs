@@ -29,7 +29,7 @@ namespace eInspection.Client.Layout
             // under any layout.
             MyCustomTheme = new MudTheme()
             {
-                Palette = new PaletteLight()
+                PaletteLight = new PaletteLight()
                 {
                     Primary = Colors.Red.Lighten1,
                     Secondary = Colors.Red.Darken1,

@@ -35,7 +35,7 @@ namespace eInspection.Client.Layout
 
             MyCustomTheme = new MudTheme()
             {
-                Palette = new PaletteLight()
+                PaletteLight = new PaletteLight()
                 {
                     Primary = Colors.Red.Lighten1,
                     Secondary = Colors.Red.Darken1,
@@ -61,6 +61,9 @@ namespace eInspection.Client.Layout
             builder.OpenComponent<MudDialogProvider>(3);
             builder.CloseComponent();
             builder.OpenComponent<MudSnackbarProvider>(5);
+            builder.CloseComponent();
+            // Tooltips, selects and date pickers (Dashboard, InspectionReport) open in this provider.
+            builder.OpenComponent<MudPopoverProvider>(6);
             builder.CloseComponent();
             builder.OpenComponent<MudLayout>(7);
             builder.AddAttribute(8, "ChildContent", new RenderFragment(layoutBuilder =>

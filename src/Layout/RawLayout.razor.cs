@@ -26,7 +26,7 @@ namespace eInspection.Client.Layout
 
             MyCustomTheme = new MudTheme()
             {
-                Palette = new PaletteLight()
+                PaletteLight = new PaletteLight()
                 {
                     Primary = Colors.Red.Lighten1,
                     Secondary = Colors.Red.Darken1,

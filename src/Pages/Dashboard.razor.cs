@@ -121,7 +121,7 @@ namespace eInspection.Client.Pages
         {
             var maxWidth = new DialogOptions
             {
-                DisableBackdropClick = true,
+                BackdropClick = false,
                 MaxWidth = MaxWidth.Medium,
                 CloseButton = true,
                 FullWidth = true,

@@ -59,8 +59,7 @@ public class InspectionService : IInspectionService
     }
 
     /// <summary>
-    /// The txn argument is not put into the URL, so the same endpoint is called whatever txn is
-    /// passed.
+    /// Returns the tracking records of the given txn, or an empty sequence on failure.
     /// </summary>
     public async Task<IEnumerable<TrackingModel>> GetSelectedInspection(string txn)
     {
@@ -68,7 +67,7 @@ public class InspectionService : IInspectionService
         _httpClient.DefaultRequestHeaders.Add("x-api-key", "YOUR_API_KEY");
         try
         {
-            var url = _apiHeader + "Inspection/getSelected_inspection";
+            var url = _apiHeader + "Inspection/getSelected_inspection?txn=" + txn;
             var response = await _httpClient.GetAsync(url);
             var contentResult = await response.Content.ReadAsStringAsync();
             _trackingDetails = JsonSerializer.Deserialize<List<TrackingModel>>(contentResult);

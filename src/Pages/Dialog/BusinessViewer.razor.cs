@@ -82,7 +82,7 @@ namespace eInspection.Client.Pages.Dialog
 
         private async void CreateReport()
         {
-            var options = new DialogOptions { DisableBackdropClick = true, MaxWidth = MaxWidth.Medium, CloseButton = true, FullWidth = true };
+            var options = new DialogOptions { BackdropClick = false, MaxWidth = MaxWidth.Medium, CloseButton = true, FullWidth = true };
             var param = new DialogParameters();
             param.Add("TXN", TXN);
             // These keys are matched to InspectionReport parameter names, so renaming either side

@@ -26,14 +26,11 @@ namespace eInspection.Client.Pages.Dialog
     using Microsoft.JSInterop;
     using MudBlazor;
     using eInspection.Client;
-    using eInspection.Client.Shared;
     using eInspection.Client.Services;
     using Microsoft.AspNetCore.Components.Authorization;
     using eInspection.Shared;
     using eInspection.Shared.SharedModel;
     using System.Net.Http.Json;
-    using eInspection.Shared.Helpers;
-    using eInspection.Shared.Enums;
     using System.Security.Claims;
     using System.IdentityModel.Tokens.Jwt;
     using Blazored.LocalStorage;
@@ -466,12 +463,11 @@ namespace eInspection.Client.Pages.Dialog
                             __builder4.OpenComponent<MudBlazor.MudFileUpload<Microsoft.AspNetCore.Components.Forms.IBrowserFile>>(387);
                             __builder4.AddComponentParameter(388, "FilesChanged", RuntimeHelpers.TypeCheck<EventCallback<IBrowserFile>>(EventCallback.Factory.Create<IBrowserFile>(this, UploadFiles)));
                             __builder4.AddComponentParameter(389, "MaximumFileCount", RuntimeHelpers.TypeCheck<int>(1));
-                            __builder4.AddAttribute(390, "ButtonTemplate", (Microsoft.AspNetCore.Components.RenderFragment<MudBlazor.FileUploadButtonTemplateContext<Microsoft.AspNetCore.Components.Forms.IBrowserFile>>)((context) => (__builder5) => {
+                            __builder4.AddAttribute(390, "ActivatorContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                 __builder5.OpenComponent<MudBlazor.MudIconButton>(391);
                                 __builder5.AddComponentParameter(392, "HtmlTag", (object)"label");
                                 __builder5.AddComponentParameter(393, "Color", RuntimeHelpers.TypeCheck<MudBlazor.Color>(MudBlazor.Color.Primary));
                                 __builder5.AddComponentParameter(394, "Icon", RuntimeHelpers.TypeCheck<string>("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><circle cx=\"12\" cy=\"12\" r=\"3.2\"/><path d=\"M9 2L7.17 4H4c-1.1 0-2 .9-2 2v12c0 1.1.9 2 2 2h16c1.1 0 2-.9 2-2V6c0-1.1-.9-2-2-2h-3.17L15 2H9zm3 15c-2.76 0-5-2.24-5-5s2.24-5 5-5 5 2.24 5 5-2.24 5-5 5z\"/>"));
-                                __builder5.AddComponentParameter(395, "for", (object)context);
                                 __builder5.AddAttribute(396, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                     __builder6.AddMarkupContent(397, "\r\n                                    Upload Image\r\n                                ");
                                 }
@@ -482,7 +478,7 @@ namespace eInspection.Client.Pages.Dialog
                             __builder4.CloseComponent();
                             foreach (var file in _files)
                             {
-                                __builder4.OpenComponent<MudBlazor.MudListItem>(398);
+                                __builder4.OpenComponent<MudBlazor.MudListItem<string>>(398);
                                 __builder4.AddComponentParameter(399, "Icon", RuntimeHelpers.TypeCheck<string>("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M16.5 6v11.5c0 2.21-1.79 4-4 4s-4-1.79-4-4V5c0-1.38 1.12-2.5 2.5-2.5s2.5 1.12 2.5 2.5v10.5c0 .55-.45 1-1 1s-1-.45-1-1V6H10v9.5c0 1.38 1.12 2.5 2.5 2.5s2.5-1.12 2.5-2.5V5c0-2.21-1.79-4-4-4S7 2.79 7 5v12.5c0 3.04 2.46 5.5 5.5 5.5s5.5-2.46 5.5-5.5V6h-1.5z\"/>"));
                                 __builder4.AddAttribute(400, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.AddContent(401, file.Name);
@@ -741,12 +737,11 @@ namespace eInspection.Client.Pages.Dialog
                                 __builder5.OpenComponent<MudBlazor.MudFileUpload<Microsoft.AspNetCore.Components.Forms.IBrowserFile>>(648);
                                 __builder5.AddComponentParameter(649, "FilesChanged", RuntimeHelpers.TypeCheck<EventCallback<IBrowserFile>>(EventCallback.Factory.Create<IBrowserFile>(this, UploadFiles)));
                                 __builder5.AddComponentParameter(650, "MaximumFileCount", RuntimeHelpers.TypeCheck<int>(1));
-                                __builder5.AddAttribute(651, "ButtonTemplate", (Microsoft.AspNetCore.Components.RenderFragment<MudBlazor.FileUploadButtonTemplateContext<Microsoft.AspNetCore.Components.Forms.IBrowserFile>>)((context) => (__builder6) => {
+                                __builder5.AddAttribute(651, "ActivatorContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                     __builder6.OpenComponent<MudBlazor.MudIconButton>(652);
                                     __builder6.AddComponentParameter(653, "HtmlTag", (object)"label");
                                     __builder6.AddComponentParameter(654, "Color", RuntimeHelpers.TypeCheck<MudBlazor.Color>(MudBlazor.Color.Primary));
                                     __builder6.AddComponentParameter(655, "Icon", RuntimeHelpers.TypeCheck<string>("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><circle cx=\"12\" cy=\"12\" r=\"3.2\"/><path d=\"M9 2L7.17 4H4c-1.1 0-2 .9-2 2v12c0 1.1.9 2 2 2h16c1.1 0 2-.9 2-2V6c0-1.1-.9-2-2-2h-3.17L15 2H9zm3 15c-2.76 0-5-2.24-5-5s2.24-5 5-5 5 2.24 5 5-2.24 5-5 5z\"/>"));
-                                    __builder6.AddComponentParameter(656, "for", (object)context);
                                     __builder6.AddAttribute(657, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                         __builder7.AddMarkupContent(658, "\r\n                                        Upload Image\r\n                                    ");
                                     }
@@ -757,7 +752,7 @@ namespace eInspection.Client.Pages.Dialog
                                 __builder5.CloseComponent();
                                 foreach (var file in _files)
                                 {
-                                    __builder5.OpenComponent<MudBlazor.MudListItem>(659);
+                                    __builder5.OpenComponent<MudBlazor.MudListItem<string>>(659);
                                     __builder5.AddComponentParameter(660, "Icon", RuntimeHelpers.TypeCheck<string>("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M16.5 6v11.5c0 2.21-1.79 4-4 4s-4-1.79-4-4V5c0-1.38 1.12-2.5 2.5-2.5s2.5 1.12 2.5 2.5v10.5c0 .55-.45 1-1 1s-1-.45-1-1V6H10v9.5c0 1.38 1.12 2.5 2.5 2.5s2.5-1.12 2.5-2.5V5c0-2.21-1.79-4-4-4S7 2.79 7 5v12.5c0 3.04 2.46 5.5 5.5 5.5s5.5-2.46 5.5-5.5V6h-1.5z\"/>"));
                                     __builder5.AddAttribute(661, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.AddContent(662, file.Name);
