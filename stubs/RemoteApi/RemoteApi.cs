@@ -112,9 +112,9 @@ namespace RemoteApi
             {
                 foreach (var tracking in store.Where("trackings", "TXN", (string?)report["TXN"]))
                 {
-                    foreach (var (field, value) in report)
+                    foreach (var (field, value) in report.Where(field => field.Value != null))
                     {
-                        tracking[field] = value?.DeepClone();
+                        tracking[field] = value!.DeepClone();
                     }
                     tracking["InspectionStatus"] = "Inspected";
                 }
