@@ -76,13 +76,7 @@ namespace BlazorBarcodeScanner.ZXing.JS
             {
                 return;
             }
-            try
-            {
-                await StopDecoding();
-            }
-            catch (JSDisconnectedException)
-            {
-            }
+            await StopDecoding();
             _objRef.Dispose();
         }
     }

@@ -16,10 +16,10 @@ namespace RemoteApi
     /// </summary>
     public class Store
     {
-        public Dictionary<string, List<JsonObject>> Tables { get; } = new();
+        private readonly Dictionary<string, List<JsonObject>> _tables = new();
         public Dictionary<string, byte[]> Files { get; } = new();
 
-        public List<JsonObject> this[string table] => Tables.TryGetValue(table, out var rows) ? rows : Tables[table] = new List<JsonObject>();
+        public List<JsonObject> this[string table] => _tables.TryGetValue(table, out var rows) ? rows : _tables[table] = new List<JsonObject>();
 
         /// <summary>
         /// Reads seed.json. Its years are counted back from the current one ("yearsAgo"), so that a
