@@ -13,11 +13,11 @@ namespace eInspection.Client.Pages
         private NavigationManager _navigate { get; set; } = null!;
 
         /// <summary>
-        /// The login entry point is the root page, so the button only navigates there.
+        /// The login form is the Index page at "/eInspection", so the button only navigates there.
         /// </summary>
         public void Login()
         {
-            _navigate.NavigateTo("/");
+            _navigate.NavigateTo("/eInspection");
         }
 
         /// <summary>

@@ -17,12 +17,17 @@ namespace eInspection.Tests
         }
 
         [Fact]
-        public void DashboardWithoutStoredTokenSendsTheUserToUnauthorized()
+        public void DashboardWithoutStoredTokenSendsTheUserToUnauthorizedWhoseLoginOpensTheLoginForm()
         {
             var cut = RenderApp("/Dashboard");
 
             cut.WaitForAssertion(() => Assert.Equal("/Unauthorized", CurrentPath));
             cut.WaitForAssertion(() => Assert.Contains("You do not have permission to access this page", cut.Markup));
+
+            cut.Find("button").Click();
+
+            cut.WaitForAssertion(() => Assert.Equal("/eInspection", CurrentPath));
+            cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("input").Count));
         }
     }
 
