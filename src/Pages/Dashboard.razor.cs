@@ -44,11 +44,11 @@ namespace eInspection.Client.Pages
 
         #region Page
         /// <summary>
-        /// OnInitialized is async void, so the framework does not wait for it. It renders first,
-        /// and PopulateInspection calls StateHasChanged itself to show the loaded rows. Any
-        /// exception after the try block, such as one from the service call, is not caught here.
+        /// The framework renders while this runs, and PopulateInspection calls StateHasChanged
+        /// itself to show the loaded rows. An exception after the try block, such as one from the
+        /// service call, is not caught here: the framework hands it to the layout's error boundary.
         /// </summary>
-        protected override async void OnInitialized()
+        protected override async Task OnInitializedAsync()
         {
             // The service is created here by hand from configuration, not injected.
             _inspectionService = new InspectionService(_configuration);
@@ -117,7 +117,7 @@ namespace eInspection.Client.Pages
         /// buttons or the close button. Any non-null Data in the result counts as a submitted
         /// report.
         /// </summary>
-        private async void ViewBusiness(TrackingModel trackingDetails)
+        private async Task ViewBusiness(TrackingModel trackingDetails)
         {
             var maxWidth = new DialogOptions
             {
@@ -138,9 +138,9 @@ namespace eInspection.Client.Pages
             if (result.Data != null)
             {
                 _snackBar.Add("Report Submitted", Severity.Success);
-                // This call is not awaited, so StateHasChanged below runs before the refresh ends.
-                // PopulateInspection calls StateHasChanged again when the new list arrives.
-                PopulateInspection(_inspector);
+                // The refresh is awaited, so its failure reaches the framework; PopulateInspection
+                // calls StateHasChanged itself when the new list arrives.
+                await PopulateInspection(_inspector);
             }
             StateHasChanged();
         }

@@ -49,7 +49,7 @@ namespace eInspection.Client.Pages
         #region Login
         /// <summary>
         /// Login is async void, so the button's callback does not wait for it. Any failure,
-        /// including a network error, is only written to the console and gives the user no message.
+        /// including a network error, is written to the console and told to the user.
         /// </summary>
         public async void Login()
         {
@@ -85,6 +85,7 @@ namespace eInspection.Client.Pages
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                _snackBar.Add("Login failed, please try again", Severity.Error);
             }
         }
         #endregion

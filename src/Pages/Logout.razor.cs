@@ -14,12 +14,12 @@ namespace eInspection.Client.Pages
         [Inject]
         private NavigationManager _navigationManager { get; set; } = null!;
 
-        protected override void OnInitialized()
+        protected override async Task OnInitializedAsync()
         {
-            _localStorage.RemoveItemAsync("jwt_token");
+            await _localStorage.RemoveItemAsync("jwt_token");
             _snackBar.Add("You just logged out", Severity.Info);
-            // Runs once when the route first opens. Removal of the stored token is started, a
-            // notice is queued, and then the user is sent to the root page.
+            // Runs once when the route first opens. The stored token is removed, a notice is
+            // queued, and then the user is sent to the root page.
             _navigationManager.NavigateTo("/");
         }
     }

@@ -16,6 +16,7 @@ namespace eInspection.Client.Pages
     public partial class Verify
     {
         [Inject] IConfiguration _configuration { get; set; }
+        [Inject] ISnackbar _snackBar { get; set; }
         public BlazorBarcodeScanner.ZXing.JS.BarcodeReader barcodeReader;
         public BusinessService _businessService;
         public IEnumerable<BusinessLinesModel> _linesOfBusiness { get; set; } = new List<BusinessLinesModel>();
@@ -141,13 +142,9 @@ namespace eInspection.Client.Pages
                     IEnumerable<BusinessPermitModel> permitDetails = await _businessService.GetBusinessPermitDetails(Id);
                     foreach (var pd in permitDetails)
                     {
-                        // If any returned permit record was printed in a year other than the
-                        // current one, the permit is flagged, even when the last record is
-                        // current.
-                        if ((pd.DatePrinted).Year != DateTime.Now.Year)
-                        {
-                            _validity = "Expired";
-                        }
+                        // Each record sets the flag anew, so the last record, the one shown,
+                        // decides whether the permit is expired, as on the LCN path.
+                        _validity = (pd.DatePrinted).Year != DateTime.Now.Year ? "Expired" : string.Empty;
                     }
                     if (permitDetails.Count() != 0)
                     {
@@ -185,9 +182,12 @@ namespace eInspection.Client.Pages
                         _isVerified = "NotFound";
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-                    _isVerified = "NotFound";
+                    // Only an empty answer (First() or Last() of no rows) means not found; a failed
+                    // lookup, which the service answers with null, is told as such.
+                    _isVerified = e is InvalidOperationException ? "NotFound" : "Idle";
+                    if (_isVerified == "Idle") _snackBar.Add("Verification failed, please try again", Severity.Error);
                 }
             }
             else
@@ -229,9 +229,10 @@ namespace eInspection.Client.Pages
                         _isVerified = "NotFound";
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-                    _isVerified = "NotFound";
+                    _isVerified = e is InvalidOperationException ? "NotFound" : "Idle";
+                    if (_isVerified == "Idle") _snackBar.Add("Verification failed, please try again", Severity.Error);
                 }
             }
             // The awaits above finish after the event that started them, so the page has to be
@@ -259,6 +260,7 @@ namespace eInspection.Client.Pages
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                _finalLines = new();
             }
             StateHasChanged();
         }

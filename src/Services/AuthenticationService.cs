@@ -7,8 +7,8 @@ using System.Net.Http.Json;
 namespace eInspection.Client.Services;
 
 /// <summary>
-/// Posts login credentials to the remote service and returns the raw response body, or null on any
-/// failure.
+/// Posts login credentials to the remote service and returns the raw response body, or null when
+/// the service refuses them. A failed request is thrown to the caller.
 /// </summary>
 public class AuthenticationService : IAuthenticationService
 {
@@ -33,8 +33,8 @@ public class AuthenticationService : IAuthenticationService
         {
             var url = _apiHeader + "Authentication/login";
             var response = await _httpClient.PostAsJsonAsync(url, loginCredentials);
-            // A non-success status and an exception both yield null. Callers cannot tell a
-            // rejected login from a network fault.
+            // A non-success status yields null. An exception reaches the caller, so a network
+            // fault is not taken for a rejected login.
             if (response.IsSuccessStatusCode)
             {
                 // The body is returned as text without parsing, so callers must interpret whatever
@@ -49,7 +49,7 @@ public class AuthenticationService : IAuthenticationService
         catch (Exception ex)
         {
             Console.WriteLine(ex.Message);
-            _returnStatus = null;
+            throw;
         }
 
         return _returnStatus;

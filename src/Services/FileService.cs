@@ -34,9 +34,9 @@ public class FileService : IFileService
         {
             var url = _apiHeader + "File/get_file?fileName=" + fileName;
             var response = await _httpClient.GetAsync(url);
-            // The body is read whatever the status. A failed request returns the error body's
-            // bytes, not null, and only an exception gives null.
-            var result = await response.Content.ReadAsByteArrayAsync();
+            // Only a success status carries the file: an error status, like an exception, gives
+            // null rather than the error body's bytes.
+            var result = response.IsSuccessStatusCode ? await response.Content.ReadAsByteArrayAsync() : null;
             _fileReturn = result;
         }
         catch (Exception ex)
@@ -61,12 +61,8 @@ public class FileService : IFileService
             var url = _apiHeader + "File/upload_file?folderName=" + fileFolder;
             var response = await _httpClient.PostAsync(url, file);
             var results = await response.Content.ReadFromJsonAsync<List<UploadResultModel>>();
-            // If the body is JSON "null", the field keeps its previous value. On a fresh instance
-            // that is an empty list, otherwise the last upload's results.
-            if (results != null)
-            {
-                _fileUploadList = results;
-            }
+            // A JSON "null" body gives an empty list, never an earlier upload's results.
+            _fileUploadList = results ?? new List<UploadResultModel>();
         }
         catch (Exception ex)
         {

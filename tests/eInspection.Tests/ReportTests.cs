@@ -2,6 +2,7 @@ using AngleSharp.Dom;
 using Bunit;
 using eInspection.Client;
 using Microsoft.AspNetCore.Components.Forms;
+using MudBlazor;
 using Xunit;
 
 namespace eInspection.Tests
@@ -46,13 +47,13 @@ namespace eInspection.Tests
             cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Store.Files["TXN-1001"], "shop.png", contentType: "image/png"));
         }
 
-        [Fact]
-        public async Task InspectionReportIsSavedWithItsRecordReportAndPicture()
+        /// <summary>
+        /// Opens TXN-1001's report and sets every required field but the report and the picture.
+        /// </summary>
+        private async Task<IRenderedComponent<App>> FillInspection()
         {
             var cut = await OpenReport("TXN-1001");
             cut.WaitForAssertion(() => Assert.Equal("Pedro Reyes", Field(cut, "Tax Payer Name").QuerySelector("input")!.GetAttribute("value")));
-            Assert.Contains("No Establishment Image", cut.Markup);
-
             foreach (var (label, value) in new[] { ("Contact Person", "Ana Lim"), ("Contact Position", "Manager"), ("Contact No", "0917-555-0102"),
                 ("Contact Email", "rep@example.com"), ("If place is Owned (Name of Owner)", "Pedro Reyes"), ("If place is Rented (Name of Owner)", "None"),
                 ("Estimate Area", "40") })
@@ -60,6 +61,14 @@ namespace eInspection.Tests
                 Fill(cut, label, value);
             }
             Check(cut, "Banks and Other Financial Institutions");
+            return cut;
+        }
+
+        [Fact]
+        public async Task InspectionReportIsSavedWithItsRecordReportAndPicture()
+        {
+            var cut = await FillInspection();
+            Assert.Contains("No Establishment Image", cut.Markup);
             UploadPicture(cut);
             // Every required field but the report is set.
             Assert.True(SaveButton(cut).HasAttribute("disabled"));
@@ -80,7 +89,7 @@ namespace eInspection.Tests
         }
 
         [Fact]
-        public async Task SaveReportStaysDisabledWithoutAPictureOrABusinessKind()
+        public async Task SaveReportStaysDisabledWithoutAPictureABusinessKindOrTheOperationalDate()
         {
             var cut = await OpenReport("TXN-1002");
             cut.WaitForAssertion(() => Assert.Equal("Blue Harbor Grill", Field(cut, "Business Name").QuerySelector("input")!.GetAttribute("value")));
@@ -96,12 +105,34 @@ namespace eInspection.Tests
             UploadPicture(cut);
             Assert.False(SaveButton(cut).HasAttribute("disabled"));
 
+            // Operational asks for its date.
+            Check(cut, "Operational: YES/NO If yes, since when?");
+            Assert.True(SaveButton(cut).HasAttribute("disabled"));
+            await cut.InvokeAsync(() => cut.FindComponent<MudDatePicker>().Instance.DateChanged.InvokeAsync(DateTime.Today));
+            Assert.False(SaveButton(cut).HasAttribute("disabled"));
+
             // A kind that asks for details counts only with them.
             Check(cut, "Peddlers", false);
             Check(cut, "Contractors");
             Assert.True(SaveButton(cut).HasAttribute("disabled"));
             Fill(cut, "Kind/s of Service", "Carpentry");
             Assert.False(SaveButton(cut).HasAttribute("disabled"));
+        }
+
+        [Fact]
+        public async Task RefusedPictureUploadSavesNoReportAndKeepsTheDialogOpen()
+        {
+            var cut = await FillInspection();
+            Fill(cut, "Report", "Clean and operating");
+            // Larger than the API takes in one request.
+            cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[31_000_000], "shop.png", contentType: "image/png"));
+
+            SaveButton(cut).Click();
+
+            cut.WaitForAssertion(() => Assert.Contains("Something went wrong, Try again", cut.Markup));
+            Assert.Contains("Save Report", cut.Markup);
+            Assert.Empty(Store["reports"]);
+            Assert.Empty(Store["inspections"]);
         }
 
         [Fact]
@@ -117,6 +148,12 @@ namespace eInspection.Tests
             UploadPicture(cut);
             Check(cut, "Additional License to Serve Liquor");
             // The licence counts only once one of its hours is chosen.
+            Assert.True(SaveButton(cut).HasAttribute("disabled"));
+            cut.FindAll(".mud-dialog .mud-radio input")[1].Click();
+            cut.WaitForAssertion(() => Assert.False(SaveButton(cut).HasAttribute("disabled")));
+            // Unticking the licence drops the hours chosen for it.
+            Check(cut, "Additional License to Serve Liquor", false);
+            Check(cut, "Additional License to Serve Liquor");
             Assert.True(SaveButton(cut).HasAttribute("disabled"));
             cut.FindAll(".mud-dialog .mud-radio input")[0].Click();
             cut.WaitForAssertion(() => Assert.False(SaveButton(cut).HasAttribute("disabled")));

@@ -42,11 +42,13 @@ namespace eInspection.Tests
         }
 
         [Fact]
-        public async Task FileByTxnIsTheStoredFile()
+        public async Task FileByTxnIsTheStoredFileOrNull()
         {
             var file = await new FileService(Configuration).GetFileByTXN("TXN-1001");
 
             Assert.Equal(Store.Files["TXN-1001"], file);
+            // The API's not-found answer is no file.
+            Assert.Null(await new FileService(Configuration).GetFileByTXN("TXN-9999"));
         }
     }
 }

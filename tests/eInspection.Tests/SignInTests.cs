@@ -1,5 +1,6 @@
 using Bunit;
 using eInspection.Client.Helper;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace eInspection.Tests
@@ -61,6 +62,18 @@ namespace eInspection.Tests
             var cut = RenderApp("/Dashboard");
 
             cut.WaitForAssertion(() => Assert.Contains("No inspection assigned.", cut.Markup));
+        }
+
+        [Fact]
+        public async Task DashboardWhoseListFailsToLoadShowsTheErrorInsteadOfLoadingForever()
+        {
+            await SignIn("newcomer", "inspect456");
+            // A tracking without its process makes the list's Renewal rule throw.
+            Store["trackings"].Add(new JsonObject { ["TXN"] = "TXN-1009", ["inspectedBy"] = "Maria Santos" });
+
+            var cut = RenderApp("/Dashboard");
+
+            cut.WaitForAssertion(() => Assert.Contains("NullReferenceException", cut.Markup));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using BlazorBarcodeScanner.ZXing.JS;
 using Bunit;
+using System.Text.Json.Nodes;
 using eInspection.Client;
 using Xunit;
 
@@ -57,11 +58,24 @@ namespace eInspection.Tests
             cut.WaitForAssertion(() => Assert.Contains("Verify QR", cut.Markup));
         }
 
+        [Fact]
+        public async Task FailedLookupIsToldAsAFailureNotAsNotFound()
+        {
+            await Api.StopAsync();
+
+            var cut = VerifyLcn("LCN-0001");
+
+            cut.WaitForAssertion(() => Assert.Contains("Verification failed, please try again", cut.Markup));
+            Assert.DoesNotContain("Not Found", cut.Markup);
+        }
+
         [Theory]
         [InlineData("https://bplo.example/BPLO/VerifyBusiness?id=PMT-0003")]
         [InlineData("PMT-0003")]
         public async Task ScannedPermitIsVerified(string barcodeText)
         {
+            // An earlier record of the same permit: the latest one, this year's, decides.
+            Store["permits"].Insert(0, new JsonObject { ["PermitNo"] = "PMT-0003", ["LCN"] = "LCN-0002", ["TXN"] = "TXN-1002", ["DatePrinted"] = new DateTime(Year - 1, 1, 15) });
             var cut = RenderApp("/");
             cut.WaitForAssertion(() => cut.FindAll("button").First(b => b.TextContent.Contains("Verify QR")).Click());
             // The card's start button.

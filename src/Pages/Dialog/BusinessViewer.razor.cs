@@ -44,20 +44,27 @@ namespace eInspection.Client.Pages.Dialog
 
         /// <summary>
         /// This runs on every parameter update, so a new TXN triggers a fresh lookup and
-        /// repopulates the fields.
+        /// repopulates the fields. The framework awaits it and so sees its failures.
         /// </summary>
-        protected override void OnParametersSet()
+        protected override Task OnParametersSetAsync()
         {
-            PopulateBusinessDetailsDetails();
+            return PopulateBusinessDetailsDetails();
         }
 
-        private async void PopulateBusinessDetailsDetails()
+        private async Task PopulateBusinessDetailsDetails()
         {
-            _businessInformationDetails = await _businessSerivce.GetSelectedBusinessDetailsThroughTXN(TXN);
+            string txn = TXN;
+            var details = await _businessSerivce.GetSelectedBusinessDetailsThroughTXN(txn);
+            // A lookup overtaken by a newer TXN leaves the fields to the newer one.
+            if (txn != TXN)
+            {
+                return;
+            }
+            _businessInformationDetails = details;
 
-            // When the lookup yields null, the fields keep their earlier values, which are null on
-            // the first load, and render as blank.
-            if (_businessInformationDetails != null)
+            // When the lookup yields null or no rows, the fields keep their earlier values, which
+            // are null on the first load, and render as blank.
+            if (_businessInformationDetails != null && _businessInformationDetails.Any())
             {
                 _businessName = _businessInformationDetails.First().busName;
                 _tradeName = _businessInformationDetails.First().tradeName;
@@ -86,11 +93,12 @@ namespace eInspection.Client.Pages.Dialog
             var param = new DialogParameters();
             param.Add("TXN", TXN);
             // These keys are matched to InspectionReport parameter names, so renaming either side
-            // silently drops the value. BusNumber receives the business name.
-            param.Add("TaxName", _businessInformationDetails.First().TaxpayerName);
-            param.Add("BusNumber", _businessInformationDetails.First().busName);
-            param.Add("TelNo", _businessInformationDetails.First().repTelNo);
-            param.Add("KOB", _businessInformationDetails.First().KOB);
+            // silently drops the value. BusNumber receives the business name. Before the lookup
+            // ends, or when it found nothing, they are null.
+            param.Add("TaxName", _businessInformationDetails?.FirstOrDefault()?.TaxpayerName);
+            param.Add("BusNumber", _businessInformationDetails?.FirstOrDefault()?.busName);
+            param.Add("TelNo", _businessInformationDetails?.FirstOrDefault()?.repTelNo);
+            param.Add("KOB", _businessInformationDetails?.FirstOrDefault()?.KOB);
 
             var dialog = _dialogService.Show<InspectionReport>($"{_businessName} (Report)", param, options);
             var result = await dialog.Result;

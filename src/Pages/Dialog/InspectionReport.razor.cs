@@ -666,7 +666,7 @@ namespace eInspection.Client.Pages.Dialog
                                     __builder5.CloseComponent();
                                     __builder5.CloseElement();
                                 }
-                                __Blazor.eInspection.Client.Pages.Dialog.InspectionReport.TypeInference.CreateMudCheckBox_33(__builder5, 565, 566, MudBlazor.Color.Primary, 567, "Additional License to Serve Liquor", 568, _lisenseToServeLiquorCheck, 569, EventCallback.Factory.Create<bool>(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => _lisenseToServeLiquorCheck = __value, _lisenseToServeLiquorCheck)));
+                                __Blazor.eInspection.Client.Pages.Dialog.InspectionReport.TypeInference.CreateMudCheckBox_33(__builder5, 565, 566, MudBlazor.Color.Primary, 567, "Additional License to Serve Liquor", 568, _lisenseToServeLiquorCheck, 569, EventCallback.Factory.Create<bool>(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => { _lisenseToServeLiquorCheck = __value; LincenseToServerLiquorOnChange(); }, _lisenseToServeLiquorCheck)));
                                 if (_lisenseToServeLiquorCheck)
                                 {
                                     __builder5.OpenElement(570, "div");
@@ -1487,6 +1487,7 @@ namespace eInspection.Client.Pages.Dialog
                                     && !string.IsNullOrEmpty(_estArea) 
                                     && !string.IsNullOrEmpty(_busArea) 
                                     && !string.IsNullOrEmpty(_report)
+                                    && (!_operationalCheck || _dateOperational != null)
                                     && _files != null
                                     && _files.Count > 0 &&
                                     (_bofiCheck || _fcsCheck || _holdComCheck || _oadCheck || _oictCheck || _oscCheck || _peddlersCheck || _ppbCheck || _relNrCheck || _relRCheck || _resCheck || _cigCheck || 
@@ -1503,12 +1504,12 @@ namespace eInspection.Client.Pages.Dialog
          && !string.IsNullOrEmpty(_busName) 
          && !string.IsNullOrEmpty(_busAddress) 
          && !string.IsNullOrEmpty(_telNo) 
+         && (!_operationalCheck || _dateOperational != null)
          && _files != null
          && _files.Count > 0 &&
          (_changeOfAddressCheck || _changeOfFloorAreaCheck|| _changeOfLineOfBusinessCheck || _changeOfBusinessNameCheck || _adjumentOfTaxBaseCheck || _correctionOfCheck || _changeOfTradeNameCheck || _additionalLineOfBusinessCheck ||
          _lisenseToServeLiquorCheck && !string.IsNullOrEmpty(_liquorSelection) ||
          _requestToSpecifyNatureOfBusinessCheck ||
-         _additionalSellingCheck ||
          _additionalTrucksCheck ||
          (_additionalSellingCheck && (_additionalLiquorCheck || _additionalSoftDrinksCheck || _additionalCigaretteCheck)))
          && !string.IsNullOrEmpty(_contactName) 
@@ -1591,6 +1592,7 @@ namespace eInspection.Client.Pages.Dialog
         {
             _establishmentExist = false;
         }
+        StateHasChanged();
     }
 
     private async void PopulateBusinessDetails(string businessTxn, string trackingNo)
@@ -1645,12 +1647,13 @@ namespace eInspection.Client.Pages.Dialog
         catch (Exception e)
         {
             Console.WriteLine(e.Message);
+            _snackBar.Add("Business details could not be loaded", Severity.Error);
         }
 
         StateHasChanged();
     }
 
-    public void Save()
+    public async Task Save()
     {
         if (_bofiCheck)
         {
@@ -1790,12 +1793,19 @@ namespace eInspection.Client.Pages.Dialog
         }
 
         StateHasChanged();
-        ReportFileUpload();
-        SaveReport();
-        SaveToDB();
+        // Each step waits for the one before and runs only if it succeeded, so the dialog closes
+        // after the upload and the report, and a failure saves nothing further.
+        if (await ReportFileUpload() && await SaveReport())
+        {
+            await SaveToDB();
+        }
+        else
+        {
+            _snackBar.Add($"Something went wrong, Try again", Severity.Error);
+        }
     }
 
-    private async void ReportFileUpload()
+    private async Task<bool> ReportFileUpload()
     {
         try
         {
@@ -1808,14 +1818,16 @@ namespace eInspection.Client.Pages.Dialog
             {
                 Console.WriteLine("Failed To Upload");
             }
+            return fileUpload != null;
         }
         catch (Exception e)
         {
             Console.WriteLine(e.Message);
+            return false;
         }
     }
 
-    private async void SaveReport()
+    private async Task<bool> SaveReport()
     {
         TrackingModel trackingModel = new TrackingModel()
         {
@@ -1828,10 +1840,18 @@ namespace eInspection.Client.Pages.Dialog
             presentPersonelNo = _contactNo
         };
 
-        await _inspectionService.CreateReport(trackingModel);
+        try
+        {
+            return await _inspectionService.CreateReport(trackingModel) != null;
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine(e.Message);
+            return false;
+        }
     }
 
-    private async void SaveToDB()
+    private async Task SaveToDB()
     {
         try
         {
@@ -1902,6 +1922,7 @@ namespace eInspection.Client.Pages.Dialog
         catch (Exception e)
         {
             Console.WriteLine(e.Message);
+            _snackBar.Add($"Something went wrong, Try again", Severity.Error);
         }
     }
 
@@ -1916,6 +1937,8 @@ namespace eInspection.Client.Pages.Dialog
 
         try
         {
+            // The content of an earlier pick is released with its file stream.
+            _content?.Dispose();
             _content = new MultipartFormDataContent();
             var fileContent = new StreamContent(file.OpenReadStream(_maxFileSize));
             fileContent.Headers.ContentType = new MediaTypeHeaderValue(file.ContentType);
@@ -1931,7 +1954,7 @@ namespace eInspection.Client.Pages.Dialog
         }
     }
 
-    private async void SaveAmendment()
+    private async Task SaveAmendment()
     {
         if (_changeOfAddressCheck)
         {
@@ -2004,10 +2027,14 @@ namespace eInspection.Client.Pages.Dialog
         }
         
         StateHasChanged();
-        ReportFileUpload();
-        SaveReport();
-        
-        SaveAmendmentToDB();
+        if (await ReportFileUpload() && await SaveReport())
+        {
+            await SaveAmendmentToDB();
+        }
+        else
+        {
+            _snackBar.Add($"Something went wrong, Try again", Severity.Error);
+        }
     }
 
     public void LincenseToServerLiquorOnChange()
@@ -2018,7 +2045,7 @@ namespace eInspection.Client.Pages.Dialog
         }
     }
 
-    private async void SaveAmendmentToDB()
+    private async Task SaveAmendmentToDB()
     {
         try
         {
@@ -2071,6 +2098,7 @@ namespace eInspection.Client.Pages.Dialog
         catch (Exception e)
         {
             Console.WriteLine(e.Message);
+            _snackBar.Add($"Something went wrong, Try again", Severity.Error);
         }
     }
     }

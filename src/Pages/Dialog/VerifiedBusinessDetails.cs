@@ -97,19 +97,22 @@ namespace eInspection.Client.Pages.Dialog
             _address = _permitDetails.FirstOrDefault().Address;
             _datePrinted = _permitDetails.FirstOrDefault().DatePrinted;
             _businessDetails = await _businessService.GetSelectedBusinessDetailsThroughTXN(_txn);
-            // First() throws if the TXN lookup returns no rows, unlike the permit lookup above,
-            // which is guarded.
-            _tradeName = _businessDetails.First().tradeName;
-            _lcn = _businessDetails.First().LCN;
-            _tor = _businessDetails.First().TOR;
-            _kob = _businessDetails.First().KOB;
-            _kobGender = _businessDetails.First().KOBGender;
-            _doa = _businessDetails.First().DOA;
-            _dtisecda = _businessDetails.First().dtiseccda;
-            _dtisecdaRegDate = _businessDetails.First().dtiseccdaRegDate;
-            _tin = _businessDetails.First().TIN;
-            _taxPayerName = _businessDetails.First().TaxpayerName;
-            _busArea = _businessDetails.First().busArea;
+            // Guarded like the permit lookup above: when the TXN lookup returns no rows, the
+            // business fields stay blank.
+            if (_businessDetails.Any())
+            {
+                _tradeName = _businessDetails.First().tradeName;
+                _lcn = _businessDetails.First().LCN;
+                _tor = _businessDetails.First().TOR;
+                _kob = _businessDetails.First().KOB;
+                _kobGender = _businessDetails.First().KOBGender;
+                _doa = _businessDetails.First().DOA;
+                _dtisecda = _businessDetails.First().dtiseccda;
+                _dtisecdaRegDate = _businessDetails.First().dtiseccdaRegDate;
+                _tin = _businessDetails.First().TIN;
+                _taxPayerName = _businessDetails.First().TaxpayerName;
+                _busArea = _businessDetails.First().busArea;
+            }
 
             // Not awaited, so the details render before the document arrives; LoadPDF re-renders
             // on its own.

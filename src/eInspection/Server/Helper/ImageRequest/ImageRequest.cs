@@ -42,13 +42,14 @@ namespace eInspection.Server.Helper.ImageRequest
             }
         }
         /// <summary>
-        /// Same request and null-on-failure contract as RequestEstablishment.
+        /// Asks the file endpoint for the logo by its file name, with the same null-on-failure
+        /// contract as RequestEstablishment.
         /// </summary>
         public async Task<byte[]> RequestLogo(string fileName)
         {
             _httpClient = new HttpClient();
             _httpClient.DefaultRequestHeaders.Add("x-api-key", "YOUR_API_KEY");
-            string url = "https://files.example/api/File/get_establishment?fileName=" + fileName;
+            string url = "https://files.example/api/File/get_file?fileName=" + fileName;
             try
             {
                 var response = await _httpClient.GetAsync(url);
