@@ -182,12 +182,16 @@ namespace eInspection.Client.Pages
                         _isVerified = "NotFound";
                     }
                 }
-                catch (Exception e)
+                catch (InvalidOperationException)
                 {
-                    // Only an empty answer (First() or Last() of no rows) means not found; a failed
-                    // lookup, which the service answers with null, is told as such.
-                    _isVerified = e is InvalidOperationException ? "NotFound" : "Idle";
-                    if (_isVerified == "Idle") _snackBar.Add("Verification failed, please try again", Severity.Error);
+                    // Only an empty answer (First() or Last() of no rows) means not found.
+                    _isVerified = "NotFound";
+                }
+                catch (Exception)
+                {
+                    // A failed lookup, which the service answers with null, is told as such.
+                    _isVerified = "Idle";
+                    _snackBar.Add("Verification failed, please try again", Severity.Error);
                 }
             }
             else
@@ -229,10 +233,14 @@ namespace eInspection.Client.Pages
                         _isVerified = "NotFound";
                     }
                 }
-                catch (Exception e)
+                catch (InvalidOperationException)
                 {
-                    _isVerified = e is InvalidOperationException ? "NotFound" : "Idle";
-                    if (_isVerified == "Idle") _snackBar.Add("Verification failed, please try again", Severity.Error);
+                    _isVerified = "NotFound";
+                }
+                catch (Exception)
+                {
+                    _isVerified = "Idle";
+                    _snackBar.Add("Verification failed, please try again", Severity.Error);
                 }
             }
             // The awaits above finish after the event that started them, so the page has to be
