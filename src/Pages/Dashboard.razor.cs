@@ -119,7 +119,7 @@ namespace eInspection.Client.Pages
         /// </summary>
         private async Task ViewBusiness(TrackingModel trackingDetails)
         {
-            var maxWidth = new DialogOptions
+            var options = new DialogOptions
             {
                 BackdropClick = false,
                 MaxWidth = MaxWidth.Medium,
@@ -134,7 +134,7 @@ namespace eInspection.Client.Pages
                     { "AdditionRemarks", trackingDetails.additionalRemarks }
                 };
             // The dialog title is the business name with " (Report)" appended.
-            var result = (await _dialogService.Show<InspectionReport>(trackingDetails.BusinessName + " (Report)", parameters, maxWidth).Result);
+            var result = (await _dialogService.Show<InspectionReport>(trackingDetails.BusinessName + " (Report)", parameters, options).Result);
             if (result.Data != null)
             {
                 _snackBar.Add("Report Submitted", Severity.Success);

@@ -48,10 +48,10 @@ namespace eInspection.Client.Pages.Dialog
         /// </summary>
         protected override Task OnParametersSetAsync()
         {
-            return PopulateBusinessDetailsDetails();
+            return PopulateBusinessDetails();
         }
 
-        private async Task PopulateBusinessDetailsDetails()
+        private async Task PopulateBusinessDetails()
         {
             string txn = TXN;
             var details = await _businessSerivce.GetSelectedBusinessDetailsThroughTXN(txn);

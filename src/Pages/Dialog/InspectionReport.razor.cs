@@ -1580,11 +1580,11 @@ namespace eInspection.Client.Pages.Dialog
 
     private async void PopulateImages(string TXN, string trackingNo)
     {
-        var getEstablishment = await _requestImage.RequestEstablishment(TXN);
+        var establishment = await _requestImage.RequestEstablishment(TXN);
 
-        if (getEstablishment != null)
+        if (establishment != null)
         {
-            _establishmentBase64 = Convert.ToBase64String(getEstablishment);
+            _establishmentBase64 = Convert.ToBase64String(establishment);
             _establishmentUri = "data:image/jpeg;base64," + _establishmentBase64;
             _establishmentExist = true;
         }
@@ -1855,7 +1855,7 @@ namespace eInspection.Client.Pages.Dialog
     {
         try
         {
-            InspectionModel temp = new InspectionModel()
+            InspectionModel inspection = new InspectionModel()
             {
                 TXN = this.TXN ?? "",
                 trackingNo = this._trackingNumber,
@@ -1908,7 +1908,7 @@ namespace eInspection.Client.Pages.Dialog
                 inspectedBy = this._inspectedBy,
             };
 
-            var isSucced = await _inspectionService.CreateTracking(temp);
+            var isSucced = await _inspectionService.CreateTracking(inspection);
 
             if (isSucced is not null)
             {
@@ -2049,7 +2049,7 @@ namespace eInspection.Client.Pages.Dialog
     {
         try
         {
-            AmendmentModel temp = new AmendmentModel()
+            AmendmentModel amendment = new AmendmentModel()
             {
                 TXN = this.TXN ?? "",
                 trackingNo = this._trackingNumber ?? "",
@@ -2084,7 +2084,7 @@ namespace eInspection.Client.Pages.Dialog
                 inspectedBy = this._inspectedBy ?? ""
             };
 
-            var isSucced = await _inspectionService.CreateAmendmentTracking(temp);
+            var isSucced = await _inspectionService.CreateAmendmentTracking(amendment);
 
             if (isSucced == "Success")
             {
