@@ -134,7 +134,7 @@ namespace eInspection.Client.Pages
                     { "AdditionRemarks", trackingDetails.additionalRemarks }
                 };
             // The dialog title is the business name with " (Report)" appended.
-            var result = (await _dialogService.Show<InspectionReport>(trackingDetails.BusinessName + " (Report)", parameters, options).Result);
+            var result = await _dialogService.Show<InspectionReport>(trackingDetails.BusinessName + " (Report)", parameters, options).Result;
             if (result.Data != null)
             {
                 _snackBar.Add("Report Submitted", Severity.Success);
@@ -194,7 +194,7 @@ namespace eInspection.Client.Pages
 
                         columns.OpenComponent<TemplateColumn<TrackingModel>>(21);
                         columns.AddComponentParameter(22, "CellClass", "d-flex justify-end");
-                        columns.AddComponentParameter(23, "Sortable", (bool?)false);
+                        columns.AddComponentParameter(23, "Sortable", false);
                         columns.AddComponentParameter(24, "CellTemplate", (RenderFragment<CellContext<TrackingModel>>)(context => cell =>
                         {
                             cell.OpenComponent<MudStack>(25);

@@ -42,8 +42,7 @@ namespace eInspection.Client.Pages
 
             // This calls a JavaScript function named detectDeviceType, which must be defined on
             // the page or the call throws. The returned value is kept in deviceType.
-            var device = await _jsRuntime.InvokeAsync<string>("detectDeviceType");
-            deviceType = device;
+            deviceType = await _jsRuntime.InvokeAsync<string>("detectDeviceType");
         }
 
         #region Login
@@ -110,8 +109,8 @@ namespace eInspection.Client.Pages
                     container.OpenComponent<MudImage>(11);
                     container.AddComponentParameter(12, "Class", "d-flex justify-content-center");
                     container.AddComponentParameter(13, "Src", "Images/bplo_logo.png");
-                    container.AddComponentParameter(14, "Width", (int?)250);
-                    container.AddComponentParameter(15, "Height", (int?)250);
+                    container.AddComponentParameter(14, "Width", 250);
+                    container.AddComponentParameter(15, "Height", 250);
                     container.CloseComponent();
                     container.AddMarkupContent(16, "\r\n            ");
                     container.OpenElement(17, "div");

@@ -120,8 +120,7 @@ namespace eInspection.Client.Pages
             if (localBarcodeText.Contains("BPLO/VerifyBusiness"))
             {
                 int lastIndex = localBarcodeText.LastIndexOf("=");
-                string betweenString = localBarcodeText.Substring(lastIndex + 1);
-                LoadBusinessDetials("permit", betweenString);
+                LoadBusinessDetials("permit", localBarcodeText.Substring(lastIndex + 1));
             }
             else
             {
@@ -144,7 +143,7 @@ namespace eInspection.Client.Pages
                     {
                         // Each record sets the flag anew, so the last record, the one shown,
                         // decides whether the permit is expired, as on the LCN path.
-                        _validity = (pd.DatePrinted).Year != DateTime.Now.Year ? "Expired" : string.Empty;
+                        _validity = pd.DatePrinted.Year != DateTime.Now.Year ? "Expired" : string.Empty;
                     }
                     if (permitDetails.Count() != 0)
                     {
@@ -168,8 +167,7 @@ namespace eInspection.Client.Pages
                                 // date printed of 10 May 2023 gives "12/31/2023 ", with a trailing
                                 // space.
                                 _validUntil = $"12/31/{businessPermitDetails.DatePrinted.Year} ";
-                                string txn = businessPermitDetails.TXN;
-                                LoadBusinessLines(txn);
+                                LoadBusinessLines(businessPermitDetails.TXN);
                             }
                         }
                         else
@@ -201,7 +199,7 @@ namespace eInspection.Client.Pages
                     IEnumerable<BusinessPermitModel> permitDetails = await _businessService.GetBusinessPermitDetailsThroughLCN(Id);
                     // Only the last record's year is checked on this path. An empty result throws
                     // here and lands in the catch, which shows NotFound.
-                    if ((permitDetails.Last().DatePrinted).Year != DateTime.Now.Year)
+                    if (permitDetails.Last().DatePrinted.Year != DateTime.Now.Year)
                     {
                         _validity = "Expired";
                     }
@@ -219,8 +217,7 @@ namespace eInspection.Client.Pages
                                 _nameOfBusiness = businessPermitDetails.NOB;
                                 _businessLocation = businessPermitDetails.Address;
                                 _validUntil = $"12/31/{businessPermitDetails.DatePrinted.Year} ";
-                                string txn = businessPermitDetails.TXN;
-                                LoadBusinessLines(txn);
+                                LoadBusinessLines(businessPermitDetails.TXN);
                             }
                         }
                         else

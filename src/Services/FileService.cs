@@ -36,8 +36,7 @@ public class FileService : IFileService
             var response = await _httpClient.GetAsync(url);
             // Only a success status carries the file: an error status, like an exception, gives
             // null rather than the error body's bytes.
-            var result = response.IsSuccessStatusCode ? await response.Content.ReadAsByteArrayAsync() : null;
-            _fileReturn = result;
+            _fileReturn = response.IsSuccessStatusCode ? await response.Content.ReadAsByteArrayAsync() : null;
         }
         catch (Exception ex)
         {

@@ -1963,7 +1963,7 @@ namespace eInspection.Client.Pages.Dialog
 
         if (_changeOfFloorAreaCheck)
         {
-            _changeOfFloorArea = 1;;
+            _changeOfFloorArea = 1;
         }
 
         if (_changeOfLineOfBusinessCheck)
