@@ -139,11 +139,11 @@ namespace eInspection.Client.Pages
                 try
                 {
                     IEnumerable<BusinessPermitModel> permitDetails = await _businessService.GetBusinessPermitDetails(Id);
-                    foreach (var pd in permitDetails)
+                    // The last record, the one shown, decides whether the permit is expired, as on
+                    // the LCN path; an empty answer throws here and shows NotFound.
+                    if (permitDetails.Last().DatePrinted.Year != DateTime.Now.Year)
                     {
-                        // Each record sets the flag anew, so the last record, the one shown,
-                        // decides whether the permit is expired, as on the LCN path.
-                        _validity = pd.DatePrinted.Year != DateTime.Now.Year ? "Expired" : string.Empty;
+                        _validity = "Expired";
                     }
                     if (permitDetails.Count() != 0)
                     {
